@@ -163,7 +163,7 @@ public class CMSVideoManager : MonoBehaviour
 	}
 
 	void Update(){
-		GvrControllerDevice m_kDominantDevice = GvrControllerInput.GetDevice (GvrControllerHand.Dominant);
+		GvrControllerInputDevice m_kDominantDevice = GvrControllerInput.GetDevice (GvrControllerHand.Dominant);
 		// Acting on release toggles the menu once per press.
 		if (m_kDominantDevice.GetButtonUp (GvrControllerButton.App)) {
 			m_kMainMenuAnimator.SetBool("MainMenuActive", !m_kMainMenuAnimator.GetBool("MainMenuActive") );
