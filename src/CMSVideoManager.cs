@@ -19,12 +19,15 @@ public class CMSVideoManager : MonoBehaviour
 	public bool m_bHideDemoVideo;
 
 	public Renderer m_kVideoPanel;
+
+	[SerializeField]
+	private string m_kCmsAddress = "172.31.13.149:50000";
 	/// <summary>
 	/// Requests the content list, whose entries are later handed to GetStreams.
 	/// </summary>
 	void Start()
 	{
-		CMSHandler.instance().SetIpAddresse("172.31.13.149:50000");    
+		CMSHandler.instance().SetIpAddresse(m_kCmsAddress);    
 		CMSHandler.instance().SendContentRequest(GetStreams, WaitForDownload);
 
 		// When the demo entry is removed, the content height is reset to 100 so no empty row is

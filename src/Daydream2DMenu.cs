@@ -32,12 +32,15 @@ public class Daydream2DMenu : MonoBehaviour {
     [SerializeField]
     private UMP.UniversalMediaPlayer m_k2DPlayer;
 
+    [SerializeField]
+    private string m_kCmsAddress = "172.31.13.149:50000";
+
     // Use this for initialization
     void Start()
     {
         // Every later content and URL request goes to this server address, so it is set before any
         // request below is sent.
-        CMSHandler.instance().SetIpAddresse("172.31.13.149:50000");
+        CMSHandler.instance().SetIpAddresse(m_kCmsAddress);
 
         // All overlay panels start hidden; the menu panel only appears after a click in Update.
         if (m_kVideo360Panel != null) m_kVideo360Panel.SetActive(false);
