@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.Net;
 using System.Net.Sockets;
 using System.Text;
@@ -13,6 +14,7 @@ public class UDPReceive : ThreadedJob {
     private IPEndPoint m_kSenderEndpoint;
     private byte[] m_aucReadBuffer = new byte[8192];
     private object m_kLockObject = new object();
+    private Queue<Tweet> m_kTweets = new Queue<Tweet>();
 
     private volatile bool m_bShouldStop;
 
@@ -98,6 +100,7 @@ public class UDPReceive : ThreadedJob {
                             newTweet.m_akAnimatedGifs.Add((string)mediaPath[n]["variants"][o]["url"]);
                         }
                     }
+                    m_kTweets.Enqueue(newTweet);
                 }
 
             }
@@ -132,6 +135,17 @@ public class UDPReceive : ThreadedJob {
         }
         kMediaPath = kTheJson;
         return 0;
+    }
+
+    /// <summary>
+    /// Takes the oldest received Tweet, or null when none is waiting.
+    /// </summary>
+    public Tweet TakeTweet()
+    {
+        lock (m_kLockObject)
+        {
+            return m_kTweets.Count > 0 ? m_kTweets.Dequeue() : null;
+        }
     }
 
     /// <summary>
