@@ -172,10 +172,8 @@ public static class Program
         Engine.Reset();
         kScene = Scenes.BuildVideoList(p_kAddress, true);
         Engine.StartScene();
-        Engine.Frame(0.1f);
-        Print("with m_bHideDemoVideo: demo row present " + (kScene.m_kDemoVideo != null) + ", content height " + kScene.m_kContent.sizeDelta.y);
         RunUntil(() => kScene.m_kContent.childCount > 1);
-        Print("rows: " + Rows(kScene) + ", content height " + kScene.m_kContent.sizeDelta.y);
+        Print("with m_bHideDemoVideo: demo row present " + (kScene.m_kDemoVideo != null) + "; rows: " + Rows(kScene) + ", content height " + kScene.m_kContent.sizeDelta.y);
     }
 
     private static IEnumerable<RawImage> GetComponentsInRows(this Transform p_kContent)

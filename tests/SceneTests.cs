@@ -135,9 +135,9 @@ public class SceneTests : SceneTest
     {
         Scenes.VideoListScene kScene = Scenes.BuildVideoList(m_kServer.Address, true);
         Engine.StartScene();
-        Engine.Frame(0.1f);
+        Assert.True(Program.RunUntil(() => kScene.m_kContent.childCount == 1 + m_kEntries.Count));
         Assert.True(kScene.m_kDemoVideo == null);
-        Assert.Equal(100, kScene.m_kContent.sizeDelta.y);
+        Assert.Equal(100 + 220 * m_kEntries.Count, kScene.m_kContent.sizeDelta.y);
     }
 
     [Fact]
