@@ -97,20 +97,21 @@ public static class Program
         }
 
         MenuInfoPanel kPanel = kScene.m_kInfoPanel;
-        Func<string, Menu360StreamItem> kStream = kName => RingItems(kScene).First(kItem => kItem.kVideoName == kName);
-        Gaze(kScene, kStream("Forest Path 360"), () => kPanel.gameObject.activeSelf);
-        Print("gazed at Forest Path 360: info panel open " + kPanel.gameObject.activeSelf + ": " + kPanel.m_kVideoTitle.text + " / " + kPanel.m_kVideoAuthor.text + " / " + kPanel.m_kVideoDescription.text);
+        // The first content entry follows the inspector's stream.
+        List<Menu360StreamItem> kItems = RingItems(kScene);
+        Gaze(kScene, kItems[1], () => kPanel.gameObject.activeSelf);
+        Print("gazed at " + kItems[1].kVideoName + ": info panel open " + kPanel.gameObject.activeSelf + ": " + kPanel.m_kVideoTitle.text + " / " + kPanel.m_kVideoAuthor.text + " / " + kPanel.m_kVideoDescription.text);
         Gaze(kScene, kScene.m_kPlayItem, () => kScene.m_kPlayer.IsPlaying);
         Print("gazed at play: player Path " + kScene.m_kPlayer.Path + ", playing " + kScene.m_kPlayer.IsPlaying + ", state " + kScene.m_kManager.GetCurrentState());
-        Gaze(kScene, kStream("City Square"), () => kPanel.m_kVideoTitle.text == "City Square");
+        Gaze(kScene, kItems.Last(), () => kPanel.m_kVideoTitle.text == kItems.Last().kVideoName);
         Gaze(kScene, kScene.m_kBackItem, () => !kPanel.gameObject.activeSelf);
-        Print("gazed at City Square, then back: info panel open " + kPanel.gameObject.activeSelf);
+        Print("gazed at " + kItems.Last().kVideoName + ", then back: info panel open " + kPanel.gameObject.activeSelf);
 
-        LookAt(kScene.m_kCamera, kStream("Harbour Cam").transform.position);
+        LookAt(kScene.m_kCamera, kItems[2].transform.position);
         float fStart = Time.time;
         Engine.Frame(0.02f);
         Click(GvrControllerButton.TouchPadButton);
-        Print("touchpad on Harbour Cam after " + (Time.time - fStart).ToString("F2") + " s of gaze: info panel open " + kPanel.gameObject.activeSelf + ": " + kPanel.m_kVideoTitle.text);
+        Print("touchpad on " + kItems[2].kVideoName + " after " + (Time.time - fStart).ToString("F2") + " s of gaze: info panel open " + kPanel.gameObject.activeSelf + ": " + kPanel.m_kVideoTitle.text);
         Gaze(kScene, kScene.m_kBackItem, () => !kPanel.gameObject.activeSelf);
 
         kScene.m_kMenu.gameObject.SetActive(false);
@@ -141,10 +142,9 @@ public static class Program
             .Select(kRow => kRow.GetComponent<StreamVideoUI>() != null ? kRow.GetComponent<StreamVideoUI>().videoName.text : kRow.name));
     }
 
-    public static StreamVideoUI Row(Transform p_kParent, string p_kName)
+    public static StreamVideoUI Row(Transform p_kParent, int p_iIndex)
     {
-        return Enumerable.Range(0, p_kParent.childCount).Select(i => p_kParent.GetChild(i).GetComponent<StreamVideoUI>())
-            .First(kRow => kRow != null && kRow.videoName.text == p_kName);
+        return p_kParent.GetChild(p_iIndex).GetComponent<StreamVideoUI>();
     }
 
     private static void RunVideoList(string p_kAddress)
@@ -160,12 +160,15 @@ public static class Program
             Print("thumbnail " + kImage.texture.name);
         }
 
-        Row(kScene.m_kContent, "Alpine Ridge 360").button.onClick.Invoke();
+        // The first 360 row follows the demo row, the first plane row the header.
+        StreamVideoUI kRow = Row(kScene.m_kContent, 1);
+        kRow.button.onClick.Invoke();
         RunUntil(() => kScene.m_k360Player.IsPlaying);
-        Print("clicked Alpine Ridge 360: 360 player " + kScene.m_k360Player.Path + ", playing " + kScene.m_k360Player.IsPlaying);
-        Row(kScene.m_kContent, "Harbour Cam").button.onClick.Invoke();
+        Print("clicked " + kRow.videoName.text + ": 360 player " + kScene.m_k360Player.Path + ", playing " + kScene.m_k360Player.IsPlaying);
+        kRow = Row(kScene.m_kContent, Enumerable.Range(0, kScene.m_kContent.childCount).First(i => kScene.m_kContent.GetChild(i).name == "2D Header(Clone)") + 1);
+        kRow.button.onClick.Invoke();
         RunUntil(() => kScene.m_k2DPlayer.IsPlaying);
-        Print("clicked Harbour Cam: 2D player " + kScene.m_k2DPlayer.Path + ", playing " + kScene.m_k2DPlayer.IsPlaying);
+        Print("clicked " + kRow.videoName.text + ": 2D player " + kScene.m_k2DPlayer.Path + ", playing " + kScene.m_k2DPlayer.IsPlaying);
         Click(GvrControllerButton.App);
         Print("App button: MainMenuActive " + kScene.m_kMainMenuAnimator.GetBool("MainMenuActive"));
 
@@ -203,14 +206,16 @@ public static class Program
         Engine.ReleaseMouse();
         Engine.Frame(0.1f);
         Print("Show360Panel, then a click: " + kPanels());
-        Row(k360Panel.transform, "Beach Sunrise 360").button.onClick.Invoke();
+        StreamVideoUI kRow = Row(k360Panel.transform, 0);
+        kRow.button.onClick.Invoke();
         RunUntil(() => kScene.m_k360Player.IsPlaying);
-        Print("clicked Beach Sunrise 360: " + kPanels() + "; 360 player " + kScene.m_k360Player.Path + ", playing " + kScene.m_k360Player.IsPlaying);
+        Print("clicked " + kRow.videoName.text + ": " + kPanels() + "; 360 player " + kScene.m_k360Player.Path + ", playing " + kScene.m_k360Player.IsPlaying);
 
         kScene.m_kMenu.Show2DPanel();
-        Row(k2DPanel.transform, "Rail Yard").button.onClick.Invoke();
+        kRow = Row(k2DPanel.transform, 0);
+        kRow.button.onClick.Invoke();
         RunUntil(() => kScene.m_k2DPlayer.IsPlaying);
-        Print("Show2DPanel, clicked Rail Yard: 2D player " + kScene.m_k2DPlayer.Path + ", playing " + kScene.m_k2DPlayer.IsPlaying);
+        Print("Show2DPanel, clicked " + kRow.videoName.text + ": 2D player " + kScene.m_k2DPlayer.Path + ", playing " + kScene.m_k2DPlayer.IsPlaying);
 
         kScene.m_kMenu.ShowTwitterPanel();
         Print("ShowTwitterPanel: " + kPanels());
@@ -257,12 +262,12 @@ public static class Program
         RunUntil(() => StreamButtons(kScene.m_k360Menu).Count > 0);
         Print("submitted " + kScene.m_kAddressField.text + ": address menu open " + kScene.m_kAddressField.gameObject.activeSelf + "; 360 list: " + string.Join(", ", StreamButtons(kScene.m_k360Menu).Select(Label)));
 
-        StreamButtons(kScene.m_k360Menu).First(kButton => Label(kButton) == "Name: Alpine Ridge 360").onClick.Invoke();
+        StreamButtons(kScene.m_k360Menu)[0].onClick.Invoke();
         RunUntil(() => StreamButtons(kScene.m_k2DMenu).Count > 0);
-        Print("clicked Alpine Ridge 360: 360 player file " + kScene.m_k360Menu.m_kVideoPlayer.m_strFileName + "; 2D list open " + kScene.m_k2DMenu.gameObject.activeSelf);
-        StreamButtons(kScene.m_k2DMenu).First(kButton => Label(kButton) == "Name: Harbour Cam").onClick.Invoke();
+        Print("clicked the first: 360 player file " + kScene.m_k360Menu.m_kVideoPlayer.m_strFileName + "; 2D list open " + kScene.m_k2DMenu.gameObject.activeSelf);
+        StreamButtons(kScene.m_k2DMenu)[0].onClick.Invoke();
         RunUntil(() => kScene.m_kPlacementMenu.gameObject.activeSelf);
-        Print("clicked Harbour Cam: 2D player file " + kScene.m_k2DMenu.m_kVideoPlayer.m_strFileName + "; placement menu open " + kScene.m_kPlacementMenu.gameObject.activeSelf);
+        Print("clicked the first: 2D player file " + kScene.m_k2DMenu.m_kVideoPlayer.m_strFileName + "; placement menu open " + kScene.m_kPlacementMenu.gameObject.activeSelf);
 
         kScene.m_kPlacementMenu.SetScreenPosition(kScene.m_kAnchor);
         Print("placed at the anchor: screen at " + kScene.m_kScreen.transform.position + ", 360 player " + kScene.m_k360Menu.m_kVideoPlayer.State + ", 2D player " + kScene.m_k2DMenu.m_kVideoPlayer.State);

@@ -123,7 +123,7 @@ public class SceneTests : SceneTest
         kRows[1].button.onClick.Invoke();
         Assert.True(Program.RunUntil(() => kScene.m_k360Player.IsPlaying));
         Assert.Equal(m_kEntries[0]["url"].Value, kScene.m_k360Player.Path);
-        Program.Row(kContent, m_kEntries[1]["name"]).button.onClick.Invoke();
+        kRows[kExpected.IndexOf(m_kEntries[1]["name"])].button.onClick.Invoke();
         Assert.True(Program.RunUntil(() => kScene.m_k2DPlayer.IsPlaying));
         Assert.Equal(m_kEntries[1]["url"].Value, kScene.m_k2DPlayer.Path);
         Program.Click(GvrControllerButton.App);
@@ -162,7 +162,7 @@ public class SceneTests : SceneTest
         Engine.ReleaseMouse();
         Engine.Frame(0.1f);
         Assert.False(kMenuPanel.activeSelf);
-        Program.Row(kScene.m_akPanels[0].transform, m_kEntries[2]["name"]).button.onClick.Invoke();
+        Program.Row(kScene.m_akPanels[0].transform, 1).button.onClick.Invoke();
         Assert.False(kScene.m_akPanels[0].activeSelf);
         Assert.True(Program.RunUntil(() => kScene.m_k360Player.IsPlaying));
         Assert.Equal(m_kEntries[2]["url"].Value, kScene.m_k360Player.Path);
