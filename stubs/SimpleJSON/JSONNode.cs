@@ -25,12 +25,7 @@ public class JSONNode
         using (JsonTextReader kReader = new JsonTextReader(new StringReader(p_kJSON)))
         {
             kReader.DateParseHandling = DateParseHandling.None;
-            JToken kToken = JToken.ReadFrom(kReader);
-            if (kReader.Read())
-            {
-                throw new JsonReaderException("Additional text found after the JSON content.");
-            }
-            return Wrap(kToken);
+            return Wrap(JToken.ReadFrom(kReader));
         }
     }
 

@@ -15,11 +15,6 @@ namespace UnityEngine
             x = p_fX;
             y = p_fY;
         }
-
-        public override string ToString()
-        {
-            return "(" + x.ToString("F2") + ", " + y.ToString("F2") + ")";
-        }
     }
 
     public struct Vector3
@@ -210,11 +205,6 @@ namespace UnityEngine
             Vector3 kAxis = new Vector3(p_kQ.x, p_kQ.y, p_kQ.z);
             Vector3 kT = 2 * Vector3.Cross(kAxis, p_kV);
             return p_kV + p_kQ.w * kT + Vector3.Cross(kAxis, kT);
-        }
-
-        public override string ToString()
-        {
-            return "(" + x.ToString("F3") + ", " + y.ToString("F3") + ", " + z.ToString("F3") + ", " + w.ToString("F3") + ")";
         }
     }
 

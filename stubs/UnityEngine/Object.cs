@@ -95,10 +95,6 @@ namespace UnityEngine
         internal bool m_bPrefab;
         private readonly Transform m_kTransform;
 
-        public GameObject() : this("New Game Object")
-        {
-        }
-
         public GameObject(string p_kName, params Type[] p_akComponents)
         {
             name = p_kName;
