@@ -22,7 +22,7 @@ namespace UnityEngine.Events
 
         public void Invoke()
         {
-            m_kListeners.ToArray().ToList().ForEach(kCall => kCall());
+            m_kListeners.ToList().ForEach(kCall => kCall());
         }
     }
 
@@ -35,7 +35,7 @@ namespace UnityEngine.Events
 
         public void Invoke(T0 p_kArg0)
         {
-            m_kListeners.ToArray().ToList().ForEach(kCall => kCall(p_kArg0));
+            m_kListeners.ToList().ForEach(kCall => kCall(p_kArg0));
         }
     }
 
@@ -48,7 +48,7 @@ namespace UnityEngine.Events
 
         public void Invoke(T0 p_kArg0, T1 p_kArg1, T2 p_kArg2)
         {
-            m_kListeners.ToArray().ToList().ForEach(kCall => kCall(p_kArg0, p_kArg1, p_kArg2));
+            m_kListeners.ToList().ForEach(kCall => kCall(p_kArg0, p_kArg1, p_kArg2));
         }
     }
 }
