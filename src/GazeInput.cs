@@ -153,6 +153,12 @@ public class GazeInput : Singleton<GazeInput>
                 m_kCurrentHitItem = null;
             }
         }
+        // Gazing into empty space lets the item go as well.
+        else if (m_kCurrentHitItem != null)
+        {
+            m_kCurrentHitItem.UnHighlight();
+            m_kCurrentHitItem = null;
+        }
 
         // The OK button activates the currently gazed item at once, with the same layer flip as a
         // completed gaze.

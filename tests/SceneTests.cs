@@ -78,6 +78,12 @@ public class SceneTests : SceneTest
         Program.LookAt(kScene.m_kCamera, kItems[1].transform.position);
         Engine.Frame(0.1f);
         Assert.Equal(0f, Fill(kItems[0]));
+        // Gazing into empty space lets the item go too, so the touchpad then activates nothing.
+        Program.LookAt(kScene.m_kCamera, new Vector3(-10, 0, 0));
+        Engine.Frame(0.1f);
+        Assert.Equal(0f, Fill(kItems[1]));
+        Program.Click(GvrControllerButton.TouchPadButton);
+        Assert.False(kScene.m_kInfoPanel.gameObject.activeSelf);
 
         // Once the panel opens only the DetailMenu layer is seen, until the back item closes it.
         Assert.True(Program.Gaze(kScene, kItems[1], () => kScene.m_kInfoPanel.gameObject.activeSelf));
