@@ -132,7 +132,7 @@ public static class Program
         Print("quick prepare VR: switch item shown " + akQuick[4].gameObject.activeSelf);
         Gaze(kScene, akQuick[4], () => !akQuick[4].gameObject.activeSelf);
         Engine.Frame(0.1f);
-        Print("quick switch VR: device " + UnityEngine.XR.XRSettings.loadedDeviceName + ", switch item shown " + akQuick[4].gameObject.activeSelf);
+        Print("quick switch VR: device " + UnityEngine.XR.XRSettings.loadedDeviceName + ", XR enabled " + UnityEngine.XR.XRSettings.enabled + ", switch item shown " + akQuick[4].gameObject.activeSelf);
     }
 
     private static string Rows(Scenes.VideoListScene p_kScene)

@@ -9,20 +9,21 @@ public class Menu360QuickSwitchVrItem : Menu360Item
     /// </summary>
     public override void Activate(Menu360 p_kMenuClass)
     {
-        this.Toggle();
+        this.Toggle(p_kMenuClass);
         this.gameObject.SetActive(false);
     }
 
-    private void Toggle()
+    // The coroutine runs on the menu, since hiding this object would stop it.
+    private void Toggle(Menu360 p_kMenuClass)
     {
         // The name "cardboard" is compared exactly; any other loaded device switches to cardboard.
         if (UnityEngine.XR.XRSettings.loadedDeviceName == "cardboard")
         {
-            StartCoroutine(LoadDevice("None"));
+            p_kMenuClass.StartCoroutine(LoadDevice("None"));
         }
         else
         {
-            StartCoroutine(LoadDevice("cardboard"));
+            p_kMenuClass.StartCoroutine(LoadDevice("cardboard"));
         }
     }
 

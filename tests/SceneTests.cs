@@ -64,6 +64,7 @@ public class SceneTests : SceneTest
         Assert.True(Program.Gaze(kScene, akQuick[3], () => akQuick[4].gameObject.activeSelf));
         Assert.True(Program.Gaze(kScene, akQuick[4], () => !akQuick[4].gameObject.activeSelf));
         Assert.Equal("cardboard", UnityEngine.XR.XRSettings.loadedDeviceName);
+        Assert.True(UnityEngine.XR.XRSettings.enabled);
     }
 
     [Fact]
