@@ -117,7 +117,9 @@ public static class Program
         kScene.m_kMenu.gameObject.SetActive(false);
         Print("menu hidden: active " + kScene.m_kMenu.gameObject.activeSelf);
         Click(GvrControllerButton.App);
-        Print("App button: menu active " + kScene.m_kMenu.gameObject.activeSelf);
+        // Shown again, the menu asks the server again and replaces its entries.
+        RunUntil(() => kItems[1] == null);
+        Print("App button: menu active " + kScene.m_kMenu.gameObject.activeSelf + ", ring items " + RingItems(kScene).Count);
 
         kScene.m_kPlayer.Play();
         Menu360Item[] akQuick = kScene.m_akQuickItems;

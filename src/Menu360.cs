@@ -68,8 +68,7 @@ public class Menu360 : MonoBehaviour
     }
 
     /// <summary>
-    /// Each enable asks the server again and appends new entries; earlier ones are not removed, so
-    /// re-enabling can duplicate streams.
+    /// Each enable asks the server again; GetStreams replaces the entries of the earlier answer.
     /// </summary>
     void OnEnable()
     {
@@ -83,6 +82,12 @@ public class Menu360 : MonoBehaviour
 
     public void GetStreams(JSONNode kContent)
     {
+        // Entries past the inspector's streams come from an earlier answer and are replaced.
+        for (int i = m_kVideoStreams.Count - 1; i >= m_iStreams.Count; i--)
+        {
+            Destroy(m_kVideoStreams[i]);
+            m_kVideoStreams.RemoveAt(i);
+        }
         JSONArray kArray = kContent.AsArray;
         for (int i=0;i<kArray.Count;i++)
         {

@@ -47,6 +47,9 @@ public class SceneTests : SceneTest
         kScene.m_kMenu.gameObject.SetActive(false);
         Program.Click(GvrControllerButton.App);
         Assert.True(kScene.m_kMenu.gameObject.activeSelf);
+        // Shown again, the menu asks the server again and replaces its entries instead of adding them.
+        Assert.True(Program.RunUntil(() => kItems[1] == null));
+        Assert.Equal(1 + m_kEntries.Count, Program.RingItems(kScene).Count);
     }
 
     [Fact]
