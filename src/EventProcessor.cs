@@ -75,11 +75,11 @@ public class EventProcessor : MonoBehaviour {
     }
 
     /// <summary>
-    /// Any destroyed instance clears the static, including a duplicate that never registered.
+    /// Only the registered instance clears the static; a duplicate that never registered leaves it.
     /// </summary>
     void OnDestroy()
     {
-        _instance = null;
+        if (_instance == this) _instance = null;
     }
 
 }

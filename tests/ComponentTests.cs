@@ -232,6 +232,10 @@ public class ComponentTests
         Assert.Equal(0, iRanOn);
         Engine.Frame();
         Assert.Equal(Thread.CurrentThread.ManagedThreadId, iRanOn);
+        // A second processor never registers, so destroying it leaves the first one in place.
+        UnityEngine.Object.Destroy(Make<EventProcessor>("Second EventProcessor").gameObject);
+        Engine.Frame();
+        Assert.True(EventProcessor.Exists());
     }
 
     [Fact]
