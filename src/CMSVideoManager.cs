@@ -143,12 +143,14 @@ public class CMSVideoManager : MonoBehaviour
 		if( bIs360 )
 		{
 			m_k360Player.Path = kURL;
+			m_k360Player.EventManager.PlayerPreparedListener -= VideoPrepareDone360;
 			m_k360Player.EventManager.PlayerPreparedListener += VideoPrepareDone360;
 			m_k360Player.Prepare();				
 		}
 		else
 		{
 			m_k2DPlayer.Path = kURL;
+			m_k2DPlayer.EventManager.PlayerPreparedListener -= VideoPrepareDone2D;
 			m_k2DPlayer.EventManager.PlayerPreparedListener += VideoPrepareDone2D;
 			m_k2DPlayer.Prepare();
 		};

@@ -174,8 +174,7 @@ public class Daydream2DMenu : MonoBehaviour {
     }
 
     /// <summary>
-    /// Each call adds another prepared listener, so repeated plays on the same player can trigger
-    /// Play more than once per prepare.
+    /// The prepared listener is taken off before it is added, so each prepare calls Play once.
     /// </summary>
     public void GetStreamURL(JSONNode kContent, string kName, bool bIs360)
     {
@@ -184,12 +183,14 @@ public class Daydream2DMenu : MonoBehaviour {
         if (bIs360 == true)
         {
             m_k360Player.Path = kVideoURL;
+            m_k360Player.EventManager.PlayerPreparedListener -= VideoPrepareDone360;
             m_k360Player.EventManager.PlayerPreparedListener += VideoPrepareDone360;
             m_k360Player.Prepare();
         }
         else
         {
             m_k2DPlayer.Path = kVideoURL;
+            m_k2DPlayer.EventManager.PlayerPreparedListener -= VideoPrepareDone2D;
             m_k2DPlayer.EventManager.PlayerPreparedListener += VideoPrepareDone2D;
             m_k2DPlayer.Prepare();
         }
@@ -221,6 +222,7 @@ public class Daydream2DMenu : MonoBehaviour {
     public void Play2DYTVideo(string p_kUrl)
     {
         m_k2DPlayer.Path = p_kUrl;
+        m_k2DPlayer.EventManager.PlayerPreparedListener -= VideoPrepareDone2D;
         m_k2DPlayer.EventManager.PlayerPreparedListener += VideoPrepareDone2D;
         m_k2DPlayer.Prepare();
     }
