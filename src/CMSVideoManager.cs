@@ -105,6 +105,7 @@ public class CMSVideoManager : MonoBehaviour
 		Texture2D kImageTex = new Texture2D(0, 0);
 		WWW www = new WWW(kImageURL);
 		yield return www;
+		Destroy(kImageTex);
 		kImageTex = www.texture;
 		kImageUItoFill.texture = kImageTex;
 	}

@@ -150,6 +150,7 @@ public class Daydream2DMenu : MonoBehaviour {
         Texture2D kImageTexture = new Texture2D(0, 0);
         WWW www = new WWW(kImageURL);
         yield return www;
+        Destroy(kImageTexture);
         kImageTexture = www.texture;
         kImageUItoFill.texture = kImageTexture;
     }
