@@ -39,7 +39,7 @@ public class IpAddressField : MonoBehaviour
         }
         if (addedChar == ':')
         {
-            // A colon is accepted only once, after all three dots, and not straight after a dot.
+            // A colon is accepted only once, after all three dots, not first and not after a dot.
             if (text.Count(c => c == '.') < 3)
             {
                 return '\0';
@@ -48,7 +48,7 @@ public class IpAddressField : MonoBehaviour
             {
                 return '\0';
             }
-            if (text[charIndex - 1] == '.')
+            if (charIndex == 0 || text[charIndex - 1] == '.')
             {
                 return '\0';
             }
