@@ -91,8 +91,8 @@ public class TweetUI : MonoBehaviour
         }
         set
         { 
-            m_kMediaPlayer.gameObject.SetActive(true);
             m_kMediaPlayer = value;
+            m_kMediaPlayer.gameObject.SetActive(true);
         }
     }
 
