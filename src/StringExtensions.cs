@@ -25,7 +25,7 @@ public static class  StringExtensions
             float iRemove = fLenght - iMaxLength;
             // Two extra characters are removed as a margin. Example: 300 px over 30 chars with a
             // limit of 250 removes 5 + 2, keeping 23.
-            int iNewLenth = kValue.Length - Mathf.FloorToInt(iRemove / fPerChar) - 2;
+            int iNewLenth = Mathf.Max(0, kValue.Length - Mathf.FloorToInt(iRemove / fPerChar) - 2);
             return kValue.Truncate(iNewLenth, bAddEllipsis);
         }
         return kValue;

@@ -218,6 +218,7 @@ namespace UnityEngine
         public static float Cos(float p_fValue) { return (float)Math.Cos(p_fValue); }
         public static int FloorToInt(float p_fValue) { return (int)Math.Floor(p_fValue); }
         public static float Min(float p_fA, float p_fB) { return Math.Min(p_fA, p_fB); }
+        public static int Max(int p_iA, int p_iB) { return Math.Max(p_iA, p_iB); }
 
         public static float Clamp(float p_fValue, float p_fMin, float p_fMax)
         {
