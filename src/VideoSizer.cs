@@ -65,6 +65,8 @@ public class VideoSizer : MonoBehaviour
     private void OnMouseUp()
     {
         m_bScaled = !m_bScaled;
+        // The counter moves to where the other curve gives the current size, so nothing snaps.
+        m_fInterpolator = m_bScaled ? Mathf.Pow(FloatInterpolator.SmoothStop5(m_fInterpolator), 0.2f) : 1 - Mathf.Pow(1 - FloatInterpolator.SmoothStart5(m_fInterpolator), 0.2f);
         m_bInterpolating = true;
     }
 }

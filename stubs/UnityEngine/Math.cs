@@ -219,6 +219,7 @@ namespace UnityEngine
         public static int FloorToInt(float p_fValue) { return (int)Math.Floor(p_fValue); }
         public static float Min(float p_fA, float p_fB) { return Math.Min(p_fA, p_fB); }
         public static int Max(int p_iA, int p_iB) { return Math.Max(p_iA, p_iB); }
+        public static float Pow(float p_fValue, float p_fPower) { return (float)Math.Pow(p_fValue, p_fPower); }
 
         public static float Clamp(float p_fValue, float p_fMin, float p_fMax)
         {
