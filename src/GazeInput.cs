@@ -129,7 +129,7 @@ public class GazeInput : Singleton<GazeInput>
                 // panel.
                 if (m_kCurrentHitItem.Highlight())
                 {
-                    if ((int)m_kReticleLayer == 1 << LayerMask.NameToLayer("DetailMenu"))
+                    if (m_kReticleLayer == 1 << LayerMask.NameToLayer("DetailMenu"))
                     {
                         m_kReticleLayer = 1 << LayerMask.NameToLayer("MainMenu");
                     }
@@ -166,7 +166,7 @@ public class GazeInput : Singleton<GazeInput>
         {
             if (m_kCurrentHitItem != null)
             {
-                if ((int)m_kReticleLayer == 1 << LayerMask.NameToLayer("DetailMenu"))
+                if (m_kReticleLayer == 1 << LayerMask.NameToLayer("DetailMenu"))
                 {
                     m_kReticleLayer = 1 << LayerMask.NameToLayer("MainMenu");
                 }

@@ -37,32 +37,32 @@ public class UDPReceive : ThreadedJob {
                 {
                     string ReceivedData = Encoding.UTF8.GetString(m_aucReadBuffer);
                     Debug.Log(ReceivedData);
-                    JSONNode Temp = JSON.Parse(ReceivedData);
-                    Debug.Log(Temp);
+                    JSONNode ReceivedJson = JSON.Parse(ReceivedData);
+                    Debug.Log(ReceivedJson);
 
                     // Login and Tokens commands carry no post and are skipped; continue bypasses
                     // the loop's own sleep, hence the sleep here.
-                    if (Temp["Command"] != null && Temp["Command"] == "Login")
+                    if (ReceivedJson["Command"] != null && ReceivedJson["Command"] == "Login")
                     {
                         Thread.Sleep(20);
                         continue;
                     }
-                    else if (Temp["Command"] != null && Temp["Command"] == "Tokens")
+                    else if (ReceivedJson["Command"] != null && ReceivedJson["Command"] == "Tokens")
                     {
                         Thread.Sleep(20);
                         continue;
                     }
 
                     Tweet newTweet = new Tweet();
-                    newTweet.m_kID = (string)Temp["id_str"];
-                    newTweet.m_kText = (string)Temp["text"];
+                    newTweet.m_kID = ReceivedJson["id_str"];
+                    newTweet.m_kText = ReceivedJson["text"];
                     JSONNode mediaPath;
-                    int iMediaCount = getNumberOfMediaFiles(Temp, out mediaPath);
+                    int iMediaCount = getNumberOfMediaFiles(ReceivedJson, out mediaPath);
                     for (int n = 0; n < iMediaCount; n++)
                     {
                         if(mediaPath[n]["type"].Equals("photo"))
                         { 
-                            newTweet.m_akPhotos.Add((string)mediaPath[n]["media_url"]);
+                            newTweet.m_akPhotos.Add(mediaPath[n]["media_url"]);
                         }
                         else if(mediaPath[n]["type"].Equals("video"))
                         {
@@ -80,7 +80,7 @@ public class UDPReceive : ThreadedJob {
                                     o = p;
                                 }
                             }
-                            newTweet.m_akVideos.Add((string)mediaPath[n]["video_info"]["variants"][o]["url"]);
+                            newTweet.m_akVideos.Add(mediaPath[n]["video_info"]["variants"][o]["url"]);
                         }
                         else
                         {
@@ -97,7 +97,7 @@ public class UDPReceive : ThreadedJob {
                                     o = p;
                                 }
                             }
-                            newTweet.m_akAnimatedGifs.Add((string)mediaPath[n]["variants"][o]["url"]);
+                            newTweet.m_akAnimatedGifs.Add(mediaPath[n]["variants"][o]["url"]);
                         }
                     }
                     m_kTweets.Enqueue(newTweet);
